@@ -14,7 +14,7 @@ namespace Tests
     /// </summary>
     internal static class TestDatabase
     {
-        public const string Layout = "2_OTHER;162%175;381;679;328 / 3_XRAY;38%282;428;307;328";
+        public static readonly string Layout = "2_OTHER;162%175;381;679;328 / 3_XRAY;38%282;428;307;328";
 
         public static readonly Connector Connector;
 
