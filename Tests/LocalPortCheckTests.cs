@@ -9,7 +9,7 @@ namespace Tests
     {
         private static int RunMain(params string[] args)
         {
-            return (int)Assembly.Load("004_LocalPortCheck").EntryPoint.Invoke(null, new object[] { args });
+            return (int)Assembly.Load("LocalPortCheck").EntryPoint.Invoke(null, new object[] { args });
         }
 
         [Fact]
