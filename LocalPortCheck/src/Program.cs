@@ -10,20 +10,20 @@ namespace LocalPortCheck {
             }
             // Non-numeric text makes Convert.ToInt32 throw, so the process ends with an exception
             // instead of -1.
-            int nIPortStart = Convert.ToInt32(args[0]);
+            int nPort = Convert.ToInt32(args[0]);
             bool bFound = false;
             // The loop stops at the first free port, or when the port reaches 65535, which is then
             // returned without being tested.
             do {
-                if (IsPortAvailable(nIPortStart)) {
+                if (IsPortAvailable(nPort)) {
                     bFound = true;
                 }
                 else {
-                    ++nIPortStart;
+                    ++nPort;
                 }
-            } while (bFound == false && nIPortStart < 65535);
+            } while (bFound == false && nPort < 65535);
 
-            return nIPortStart;
+            return nPort;
         }
 
         private static bool IsPortAvailable(int nPort) {
