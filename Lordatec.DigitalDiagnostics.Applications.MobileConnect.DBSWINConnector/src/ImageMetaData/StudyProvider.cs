@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Lordatec.DigitalDiagnostics.Applications.MobileConnect.DBSWINConnector.Database;
 using Lordatec.DigitalDiagnostics.Applications.MobileConnect.Interfaces.PlugIn;
+using FirebirdSql.Data.FirebirdClient;
 
 namespace Lordatec.DigitalDiagnostics.Applications.MobileConnect.DBSWINConnector.ImageMetaData
 {
@@ -54,7 +56,7 @@ namespace Lordatec.DigitalDiagnostics.Applications.MobileConnect.DBSWINConnector
 
                 // Rows arrive newest first; the all-images entry added above always stays at index
                 // 0 ahead of them.
-                using (var command = new FirebirdSql.Data.FirebirdClient.FbCommand("SELECT * FROM GRUPPE WHERE PNR = @pnr ORDER BY LASTCHANGE DESC", connection))
+                using (var command = new FbCommand("SELECT * FROM GRUPPE WHERE PNR = @pnr ORDER BY LASTCHANGE DESC", connection))
                 {
                     command.Parameters.AddWithValue("@pnr", patientId);
                     using (var reader = command.ExecuteReader())
@@ -78,7 +80,7 @@ namespace Lordatec.DigitalDiagnostics.Applications.MobileConnect.DBSWINConnector
 
                             // The cast throws if LASTCHANGE is DBNull, so a group with no change
                             // date fails the whole call rather than being skipped.
-                            var date = (System.DateTime)reader["LASTCHANGE"];
+                            var date = (DateTime)reader["LASTCHANGE"];
                             // Formats with the caller's short date pattern, e.g. en-US gives
                             // "3/7/2024" and de-DE gives "07.03.2024".
                             study.Date = date.ToString(culture.DateTimeFormat.ShortDatePattern, culture.DateTimeFormat);
