@@ -40,7 +40,7 @@ namespace Lordatec.DigitalDiagnostics.Applications.MobileConnect.DBSWINConnector
         /// &lt;VorgangsNr&gt;_&lt;XRAY|OTHER&gt;;&lt;int&gt;%&lt;x1&gt;;&lt;y1&gt;;&lt;x2&gt;;&lt;y2&gt; / ...
         /// e.g. 2_OTHER;162%175;381;679;328 / 3_XRAY;38%282;428;307;328
         /// </param>
-        /// <param name="canvasSize">The size of the the resultant layout.</param>
+        /// <param name="canvasSize">The size of the resultant layout.</param>
         /// <param name="practiceId">Support for multiple databases.</param>
         public LayoutData ParseLayoutDefinition(string layoutDefinition, Size canvasSize, string practiceId)
         {
@@ -166,8 +166,7 @@ namespace Lordatec.DigitalDiagnostics.Applications.MobileConnect.DBSWINConnector
                     // Only the first matching row's EXPORTID is used.
                     while (reader.Read())
                     {
-                        var result = reader["EXPORTID"].ToString();
-                        return result;
+                        return reader["EXPORTID"].ToString();
                     }
                 }
             }
